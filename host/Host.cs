@@ -91,8 +91,7 @@ public static class Host
         {
             if (text.enabled && text.color.a > 0)
             {
-                var color = text.color;
-                var name = color.r == 1 && color.g == 0 && color.b == 0 ? " red" : color.r == 0 && color.g == 1 && color.b == 0 ? " green" : "";
+                var name = text.color.Equals(Color.red) ? " red" : text.color.Equals(Color.green) ? " green" : "";
                 screen.Append("\n  \"" + text.text + "\" size " + text.fontSize + name);
             }
         }
