@@ -265,6 +265,9 @@ public class PlayerController : MonoBehaviour {
 
                     winTextC.SetActive(true);
                     StartCoroutine("FadeToChallenges");
+
+                    //End the round.
+                    isDeadC = true;
                 }
             }
             //Fade if we died.
@@ -392,6 +395,10 @@ public class PlayerController : MonoBehaviour {
             {
                 var options = new ShowOptions { resultCallback = HandelAd };
                 Advertisement.Show("video", options);
+            }
+            else
+            {
+                StartCoroutine("FadeToChallenges");
             }
         }
     }

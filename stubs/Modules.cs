@@ -52,6 +52,9 @@ namespace UnityEngine.Advertisements
         // How each ad ends; only a test's own call sets it to Skipped or Failed.
         public static ShowResult result = ShowResult.Finished;
 
+        // Whether an ad is ready; only a test's own call sets it false, as when offline.
+        public static bool ready = true;
+
         static bool initialized;
 
         public static bool isShowing { get; private set; }
@@ -61,7 +64,7 @@ namespace UnityEngine.Advertisements
             initialized = true;
         }
 
-        public static bool IsReady() => initialized;
+        public static bool IsReady() => initialized && ready;
 
         public static void Show(string placementId)
         {

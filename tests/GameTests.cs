@@ -26,6 +26,7 @@ public class GameTests
         Host.Do("wait");
         PlayerPrefs.DeleteAll();
         Advertisement.result = ShowResult.Finished;
+        Advertisement.ready = true;
         Console.SetOut(output);
     }
 
@@ -248,6 +249,11 @@ public class GameTests
         Assert.Contains("Ad: video", output.ToString());
         screen = Host.Do("wait 1");
         Assert.Contains("\"Challenge 2\" size 14 red", screen);
+
+        Advertisement.ready = false;
+        OpenChallenge("C2");
+        TapWhen(OtherColour);
+        Assert.StartsWith("Scene_Challanges", Host.Do("wait 1"));
 
         OpenChallenge("BackToMenu");
         Assert.Contains("\"Challenge 1\" size 14 green", OpenChallenge("GotoChallanges"));
